@@ -123,12 +123,13 @@ namespace StackedColumn
             DataContext = this;
         }
         /// <summary>
-        /// Builds all shapes from the data. show must be called afterwards to put them on the
-        /// canvas.
+        /// Builds all shapes from the data, replacing those of an earlier call. show must be
+        /// called afterwards to put them on the canvas.
         /// </summary>
         public void setChartData(List<StackColumnSeries> chartData)
         {
             this.chartData = chartData;
+            objToDraw.Clear();
             prepareToDraw();
 
         }
@@ -168,8 +169,9 @@ namespace StackedColumn
         {
             int i = 0;
             // Pixels per smell, where the top tick (3 intervals up) marks yAxisMax. With
-            // yPtInterval 67 and a largest total of 20, calc is 201 / 20 = 10.05.
-            double calc = yPtInterval * 3 / (yAxisMax - yAxisMin);
+            // yPtInterval 67 and a largest total of 20, calc is 201 / 20 = 10.05. When every count
+            // is zero there is nothing to scale, and calc 0 draws no segment.
+            double calc = yAxisMax > yAxisMin ? yPtInterval * 3 / (yAxisMax - yAxisMin) : 0;
 
             foreach (StackColumnSeries series in chartData)
             {
@@ -363,6 +365,9 @@ namespace StackedColumn
         }
         public void show()
         {
+            // Removes the labels and shapes of an earlier show, so the chart can be drawn anew.
+            chartGrid.Children.Clear();
+
             for (int i = 0; i < MAX_INTERVALS; i++)
             {
                 TextBlock txt = new TextBlock();
