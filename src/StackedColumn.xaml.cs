@@ -168,37 +168,37 @@ namespace StackedColumn
         private void prepareColumns()
         {
             int i = 0;
-            // Pixels per smell, where the top tick (3 intervals up) marks yAxisMax. With
-            // yPtInterval 67 and a largest total of 20, calc is 201 / 20 = 10.05. When every count
-            // is zero there is nothing to scale, and calc 0 draws no segment.
-            double calc = yAxisMax > yAxisMin ? yPtInterval * 3 / (yAxisMax - yAxisMin) : 0;
+            // The top tick (3 intervals up) marks yAxisMax. With yPtInterval 67 and a largest
+            // total of 20, pixelsPerSmell is 201 / 20 = 10.05. When every count is zero there is
+            // nothing to scale, and pixelsPerSmell 0 draws no segment.
+            double pixelsPerSmell = yAxisMax > yAxisMin ? yPtInterval * 3 / (yAxisMax - yAxisMin) : 0;
 
             foreach (StackColumnSeries series in chartData)
             {
                 // Each value is the canvas y of a cumulative top. For example, 10 introduced at
                 // 10.05 give 290 - 100.5 = 189.5.
-                double height1 = Math.Abs(YBASE - series.smellsIntroduced * calc);
-                double height2 = Math.Abs(YBASE - (series.smellsRemained + series.smellsIntroduced) * calc);
-                double height3 = Math.Abs(YBASE - (series.smellsRemoved + series.smellsRemained + series.smellsIntroduced) * calc);
+                double introducedTop = Math.Abs(YBASE - series.smellsIntroduced * pixelsPerSmell);
+                double remainedTop = Math.Abs(YBASE - (series.smellsRemained + series.smellsIntroduced) * pixelsPerSmell);
+                double removedTop = Math.Abs(YBASE - (series.smellsRemoved + series.smellsRemained + series.smellsIntroduced) * pixelsPerSmell);
 
                 //column 3
                 SolidColorBrush strokeBrush1 = (SolidColorBrush)new BrushConverter().ConvertFrom(RED_BOARDER);
                 LinearGradientBrush fillBrush1 = getBrush(255, 241, 148, 138, 203, 67, 53);
                 // The second argument is the segment's pixel height and the third its top edge.
                 // Here the segment is 290 - 189.5 = 100.5 tall and starts at 189.5.
-                prepareAColumn(xAxisCordinates[i], YBASE - height1, height1, strokeBrush1, fillBrush1, series.version, 0);
+                prepareAColumn(xAxisCordinates[i], YBASE - introducedTop, introducedTop, strokeBrush1, fillBrush1, series.version, 0);
 
                 //column 2
                 strokeBrush1 = (SolidColorBrush)new BrushConverter().ConvertFrom(ORANGE_BOARDER);
                 fillBrush1 = getBrush(255, 250, 215, 160, 243, 156, 18);
                 // The difference of successive tops gives the height of the remained segment
                 // stacked above the introduced one.
-                prepareAColumn(xAxisCordinates[i], height1 - height2, height2, strokeBrush1, fillBrush1, series.version, 1);
+                prepareAColumn(xAxisCordinates[i], introducedTop - remainedTop, remainedTop, strokeBrush1, fillBrush1, series.version, 1);
 
                 //column 1
                 strokeBrush1 = (SolidColorBrush)new BrushConverter().ConvertFrom(GREEN_BOARDER);
                 fillBrush1 = getBrush(255, 171, 235, 198, 40, 180, 99);
-                prepareAColumn(xAxisCordinates[i], height2 - height3, height3, strokeBrush1, fillBrush1, series.version, 2);
+                prepareAColumn(xAxisCordinates[i], remainedTop - removedTop, removedTop, strokeBrush1, fillBrush1, series.version, 2);
 
                 i++;
             }
